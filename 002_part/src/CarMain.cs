@@ -76,6 +76,12 @@ public class CarMain : MonoBehaviour {
 		}else{
 			showTutorial = true;
 		}
+		// A first play opens the tutorial, whose input choice starts steering; otherwise steering starts now.
+		if (showTutorial){
+			GameObject.Find("HUD").SendMessage("ShowTutorial");
+		}else{
+			canSendInput = true;
+		}
 		// Flips leftOrRight every 0.8 s until the cancel at 3 s, about four flips. CancelInvoke
 		// stops every Invoke on this behaviour.
 		InvokeRepeating("toggleLeftRight", 0, 0.8f);

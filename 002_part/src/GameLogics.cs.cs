@@ -296,6 +296,7 @@ public class GameLogics : MonoBehaviour {
 				sliderVal = 1;
 
 			nextPoint = wayPoints.transform.Find(nextNumber.ToString());
+			trackUpdater.SendMessage("UpdateTracks", nextNumber);
 
 			randomizeTraffic();
 			instantiateTraffic();
@@ -308,7 +309,7 @@ public class GameLogics : MonoBehaviour {
 
 		//WrongWay!!!
 		if(distPlayerPrev > 50 && checkWrongWay){
-			gameObject.SendMessage("actionOnCollision", true);
+			gameObject.SendMessage("ActionOnCollision", true);
 		}
 
 	}

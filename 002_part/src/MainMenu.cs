@@ -963,6 +963,19 @@ public partial class MainMenu : MonoBehaviour
 		}
 	}
 	
+	/// <summary>
+	/// The showcase car is a copy of a game car: its scripts are removed and its body frozen, so it
+	/// only stands on show.
+	/// </summary>
+	public virtual void freeObjectsFromComponenets(GameObject car)
+	{
+		foreach(MonoBehaviour script in car.GetComponentsInChildren<MonoBehaviour>())
+			Destroy(script);
+		Rigidbody body = car.GetComponent<Rigidbody>();
+		if(body != null)
+			body.isKinematic = true;
+	}
+	
 	public virtual void nextCarBtn()
 	{
 	}

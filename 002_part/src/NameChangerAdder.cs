@@ -13,13 +13,14 @@ public class NameChangerAdder : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Counts through the children from startNumber upward; the loop does not rename anything.
+	/// Names the children in order startNumber, startNumber+1, and so on.
 	/// </summary>
 	public virtual void Start () 
 	{
-		int num = 0;
+		int num = startNumber;
 		foreach(Transform t in transform)
 		{
+			t.name = (num++).ToString();
 		}
 	}
 	

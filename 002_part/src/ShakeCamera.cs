@@ -26,4 +26,27 @@ public partial class ShakeCamera : MonoBehaviour
 		shake_intensity = .3f;
 		shake_decay = length;
 	}
+
+	/*
+	 *Apply the shake: a random offset of the intensity's size each frame, settling back to the stored pose
+	 * */
+	public void Update()
+	{
+		if(shake_intensity > 0)
+		{
+			transform.position = originPosition + Random.insideUnitSphere * shake_intensity;
+			transform.rotation = new Quaternion(
+				originRotation.x + Random.Range(-shake_intensity, shake_intensity) * .2f,
+				originRotation.y + Random.Range(-shake_intensity, shake_intensity) * .2f,
+				originRotation.z + Random.Range(-shake_intensity, shake_intensity) * .2f,
+				originRotation.w + Random.Range(-shake_intensity, shake_intensity) * .2f);
+			shake_intensity -= shake_decay;
+			if(shake_intensity <= 0)
+			{
+				shake_intensity = 0;
+				transform.position = originPosition;
+				transform.rotation = originRotation;
+			}
+		}
+	}
 }

@@ -1,0 +1,7 @@
+using System;
+
+/// <summary> An entry of the main menu's car list. </summary>
+[Serializable]
+public class CarObject
+{
+}

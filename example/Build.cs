@@ -1,0 +1,66 @@
+using UnityEngine;
+
+/// <summary>
+/// The few steps the scene builders share, laying out objects as the editor would: a named object
+/// under a parent, UI widgets with their state, prefabs kept out of the scene, blank clips.
+/// </summary>
+public static class Build
+{
+	public static GameObject Obj(string name, GameObject parent = null, bool active = true)
+	{
+		GameObject go = new GameObject(name);
+		if(parent != null)
+			go.transform.SetParent(parent.transform, false);
+		go.SetActive(active);
+		return go;
+	}
+
+	public static GameObject Obj(string name, GameObject parent, Vector3 localPosition)
+	{
+		GameObject go = Obj(name, parent);
+		go.transform.localPosition = localPosition;
+		return go;
+	}
+
+	public static UILabel Label(string name, GameObject parent, string text = "")
+	{
+		UILabel label = Obj(name, parent).AddComponent<UILabel>();
+		label.text = text;
+		return label;
+	}
+
+	public static UISprite Sprite(string name, GameObject parent, string spriteName = "", bool active = true)
+	{
+		UISprite sprite = Obj(name, parent, active).AddComponent<UISprite>();
+		sprite.spriteName = spriteName;
+		return sprite;
+	}
+
+	/// <summary> A button: its UIButton, and its caption as a child label. </summary>
+	public static UIButton Button(string name, GameObject parent, string caption = null, bool active = true)
+	{
+		UIButton button = Obj(name, parent, active).AddComponent<UIButton>();
+		if(caption != null)
+			Label("Label", button.gameObject, caption);
+		return button;
+	}
+
+	public static UISlider Slider(string name, GameObject parent, float value = 0, string functionName = null)
+	{
+		UISlider slider = Obj(name, parent).AddComponent<UISlider>();
+		slider.value = value;
+		slider.eventReceiver = slider.gameObject;
+		slider.functionName = functionName;
+		return slider;
+	}
+
+	/// <summary> Takes the object out of the scene: it is never updated or found, only copied. </summary>
+	public static GameObject Prefab(GameObject go)
+	{
+		EngineHost.Prefab(go);
+		return go;
+	}
+
+	/// <summary> A blank placeholder for a sound: no art ships with the scripts. </summary>
+	public static AudioClip Clip(string name) => new AudioClip(name);
+}
