@@ -42,16 +42,20 @@ public static class Player
 			switch(word[0])
 			{
 			case "tap" when word.Length >= 3:
-				GameObject target = GameObject.Find(word[1]);
+				// The object's name may hold spaces: the shortest run of words naming an active object.
+				int n = 1;
+				while(n < word.Length - 2 && GameObject.Find(string.Join(" ", word.Skip(1).Take(n))) == null)
+					n++;
+				GameObject target = GameObject.Find(string.Join(" ", word.Skip(1).Take(n)));
 				if(target == null)
 				{
 					Console.WriteLine("no active object " + word[1]);
 					return;
 				}
-				if(word.Length == 3)
-					target.SendMessage(word[2]);
+				if(word.Length == n + 2)
+					target.SendMessage(word[n + 1]);
 				else
-					target.SendMessage(word[2], Arg(string.Join(" ", word.Skip(3))));
+					target.SendMessage(word[n + 1], Arg(string.Join(" ", word.Skip(n + 2))));
 				break;
 			case "slide" when word.Length >= 3:
 				string name = string.Join(" ", word.Skip(1).Take(word.Length - 2));

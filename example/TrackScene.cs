@@ -49,7 +49,8 @@ public static class TrackScene
 		GameObject sections = Make.Obj("Sections"), sectionGrounds = Make.Obj("SectionGrounds");
 		foreach(int n in new[] { 16, 20, 24, 28 })
 		{
-			// Locked below a mission level: the section gives way to its plain ground.
+			// Locked below a mission level, a section gives way to its plain ground. Its trigger lies low: the car's
+			// underside reaches it, the horn's rays pass above it.
 			GameObject section = Make.Obj(n.ToString(), sections, new Vector3(0, 0, Z(n)));
 			Box(section, new Vector3(19, 4.4f, 2), true).center = new Vector3(0, -3, 0);
 			TrackEnabler enabler = section.AddComponent<TrackEnabler>();
@@ -90,13 +91,11 @@ public static class TrackScene
 		GameObject skid = Make.Obj("SkidSound");
 		Audio(skid, "skid");
 		skid.AddComponent<SkidSoundController>();
-		AudioSource music = Audio(Make.Obj("BackgroundMusic"), "track_music");
-		music.gameObject.AddComponent<MusicSoundManager>();
-		music.Play();
+		Audio(Make.Obj("BackgroundMusic"), "track_music", true).gameObject.AddComponent<MusicSoundManager>();
 		Sound sound = Make.Obj("Sound").AddComponent<Sound>();
 		Audio(sound.gameObject, "ambience");
 
-		// The NGUI root: the HUD and every menu, the menus hidden.
+		// The NGUI root, away from the road (the pause button's collider meets nothing): the HUD and the hidden menus.
 		GameObject ui = Make.Obj("Camera", Make.Obj("UI Root-Scene", null, new Vector3(0, -1000, 0)));
 		ui.AddComponent<Camera>();
 		GameObject hudObject = Make.Obj("HUD", ui);
@@ -220,10 +219,11 @@ public static class TrackScene
 			car.tag = "PlayerCar";
 			Box(car, new Vector3(2, 2, 4), false);
 			Rigidbody body = car.AddComponent<Rigidbody>();
-			AudioSource engine = Audio(car, "engine");
+			AudioSource engine = Audio(car, "engine", true);
 			carMain.Cars[i] = car.AddComponent<CarControl>();
 			car.AddComponent<CarSettings>();
-			car.AddComponent<CarCameras>().CameraLookAtPoint = Make.Obj("LookAt", car, new Vector3(0, 1, 4)).transform;
+			CarCameras cameras = car.AddComponent<CarCameras>();
+			cameras.CameraLookAtPoint = Make.Obj("LookAt", car, new Vector3(0, 1, 4)).transform;
 			EVP.VehicleController controller = car.AddComponent<EVP.VehicleController>();
 			car.AddComponent<EVP.VehicleAudio>().engine.audioSource = engine;
 			CarCollisionTester collisions = car.AddComponent<CarCollisionTester>();
@@ -231,7 +231,7 @@ public static class TrackScene
 			GameLogics logic = car.AddComponent<GameLogics>();
 			(logic.vehCtrl, logic.wayPoints, logic.leftWayPoints, logic.trafficGenerator) = (controller, right, left, trafficGenerator);
 			(logic.gem, logic.heart, logic.carState, logic.trackUpdater) = (gem, heart, collisions, trackGenerator.gameObject);
-			(logic.engineSound, logic.windSound, logic.hudValues, logic.skidObject) = (engine, Audio(Make.Obj("Wind", car), "wind"), hud, skid);
+			(logic.engineSound, logic.windSound, logic.hudValues, logic.skidObject) = (engine, Audio(Make.Obj("Wind", car), "wind", true), hud, skid);
 			(logic.cooperSlider, logic.isRescueMode, logic.maxWayPoint) = (progress, true, 82);
 			logic.headLights = Make.Obj("HeadLights", car, false);
 			logic.headLights.AddComponent<Light>();
@@ -250,7 +250,8 @@ public static class TrackScene
 			destroyer.AddComponent<TrafficDestroyer>();
 			if(VehicleNames[i] == Constants.currentVehicleName)
 			{
-				(carMain.charactersOnTop, carMain.Payload, sound.car, pause.playerCar, hud.playerCar) = (riders, body, engine, car, car);
+				(carMain.charactersOnTop, carMain.Payload, cameraControl.Target2) = (riders, body, cameras.CameraLookAtPoint);
+				(sound.car, pause.playerCar, hud.playerCar) = (engine, car, car);
 				(hud.gameLogics, level.gameLogic, level.collisionInfo) = (logic, logic, collisions);
 			}
 		}
@@ -307,10 +308,13 @@ public static class TrackScene
 		return box;
 	}
 
-	static AudioSource Audio(GameObject go, string clip)
+	/// <summary> A sound source with a blank clip; a looping one plays from the start, as set to play on awake. </summary>
+	static AudioSource Audio(GameObject go, string clip, bool playOnAwake = false)
 	{
 		AudioSource source = go.AddComponent<AudioSource>();
 		source.clip = Make.Clip(clip);
+		if(playOnAwake)
+			source.Play();
 		return source;
 	}
 

@@ -9,7 +9,7 @@ using UnityEngine;
 public class CarControl : MonoBehaviour
 {
 	public float motorInput, brakeInput, gearInput, steerInput, handbrakeInput;
-	public float acceleration = 8, braking = 20, turnRate = 300;
+	public float acceleration = 8, braking = 20, turnRate = 100;
 
 	void FixedUpdate()
 	{

@@ -29,6 +29,26 @@ static class Harness
 		Player.Start(prefsPath);
 	}
 
+	/// <summary> From the main menu to the start of a race on the SILVER track, with the car on show. </summary>
+	public static void Race(string level = "Easy")
+	{
+		Run("tap MainMenu Play", "tap MainMenu carSelectorNext", "tap MainMenu SilverHillSelected", "tap MainMenu " + level + "LevelBtn", "wait 0.2");
+	}
+
+	public static GameObject Car => GameObject.Find(Constants.currentVehicleName);
+	public static GameLogics Logic => Car.GetComponent<GameLogics>();
+	public static HUDValues Hud => Get<HUDValues>("HUD");
+	public static Vector3 Waypoint(int number) => Find("RightPath").transform.Find(number.ToString()).position;
+
+	/// <summary> Puts the car on the road just past a waypoint, as if it had driven there. </summary>
+	public static void Place(int number, float x = 3)
+	{
+		Logic.currentPoint = Find("RightPath").transform.Find(number.ToString());
+		Logic.nextPoint = Find("RightPath").transform.Find((number + 1).ToString());
+		Car.transform.position = Logic.lastPosition = new Vector3(x, 0, Waypoint(number).z + 1);
+		Car.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 20);
+	}
+
 	public static void Run(params string[] commands)
 	{
 		foreach(string command in commands)
