@@ -63,4 +63,27 @@ public static class Build
 
 	/// <summary> A blank placeholder for a sound: no art ships with the scripts. </summary>
 	public static AudioClip Clip(string name) => new AudioClip(name);
+
+	/// <summary> Buttons captioned with their names, in order. </summary>
+	public static GameObject[] Buttons(GameObject parent, params string[] names)
+	{
+		GameObject[] buttons = new GameObject[names.Length];
+		for(int i = 0; i < names.Length; i++)
+			buttons[i] = Button(names[i], parent, names[i]).gameObject;
+		return buttons;
+	}
+
+	/// <summary> A panel that slides in from the left each time it opens. </summary>
+	public static void Slide(GameObject panel)
+	{
+		LeftToRightAnimation slide = panel.AddComponent<LeftToRightAnimation>();
+		(slide.startValue, slide.doEveryTime) = (-2, true);
+	}
+
+	/// <summary> A popup that grows in from a fifth of its size when it opens. </summary>
+	public static void Pop(GameObject popup)
+	{
+		ScaleAnimator scale = popup.AddComponent<ScaleAnimator>();
+		(scale.fromScale, scale.addFactor) = (0.2f, 0.1f);
+	}
 }

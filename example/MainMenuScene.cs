@@ -16,24 +16,24 @@ public static class MainMenuScene
 		MainMenu menu = Make.Obj("MainMenu").AddComponent<MainMenu>();
 
 		menu.mainMenu = Panel(camera, "Anchor-Main", true);
-		Buttons(menu.mainMenu, "Play", "Settings", "Help", "Store", "RateUs", "Facebook", "Twitter");
+		Make.Buttons(menu.mainMenu, "Play", "Settings", "Help", "Store", "RateUs", "Facebook", "Twitter");
 
 		menu.settingMenu = Panel(camera, "Anchor-Setting");
 		GameObject settings = Make.Obj("Panel", menu.settingMenu);
-		Slide(settings);
+		Make.Slide(settings);
 		Make.Label("Title", settings, "Settings");
 		foreach(string[] s in new[] { new[] { "Music", "musicVolume" }, new[] { "Sound", "fxSound" } })
 		{
 			Make.Label("Label-" + s[0], settings, s[0]);
 			Make.Slider("Slider-" + s[0], settings, 0.5f, s[1]).gameObject.AddComponent<Settings>();
 		}
-		GameObject[] toggles = Buttons(settings, "KM", "Miles", "Tilt", "Touch", "Reset", "Back");
+		GameObject[] toggles = Make.Buttons(settings, "KM", "Miles", "Tilt", "Touch", "Reset", "Back");
 		(menu.KmBtn, menu.MilesBtn, menu.tiltBtn, menu.touchBtn) = (toggles[0], toggles[1], toggles[2], toggles[3]);
 
 		menu.exitMenu = Panel(camera, "Anchor-Exit");
-		Pop(menu.exitMenu);
+		Make.Pop(menu.exitMenu);
 		Make.Label("Question", menu.exitMenu, "Do you really want to quit?");
-		Buttons(menu.exitMenu, "Yes", "No");
+		Make.Buttons(menu.exitMenu, "Yes", "No");
 
 		menu.loadingContent = Panel(camera, "Anchor-Loading");
 		Make.Label("Label", menu.loadingContent, "Loading...");
@@ -41,13 +41,13 @@ public static class MainMenuScene
 
 		menu.helpMenu = Panel(camera, "Anchor-Help");
 		GameObject help = Make.Obj("Panel", menu.helpMenu);
-		Slide(help);
+		Make.Slide(help);
 		Make.Label("Text", help, "Tilt or touch to steer. Drive the soldiers to the finish line, collect gems, avoid traffic.");
-		Buttons(help, "Back");
+		Make.Buttons(help, "Back");
 
 		menu.storeMenu = Panel(camera, "Anchor-Store");
 		Make.Label("Title", menu.storeMenu, "Store");
-		GameObject[] store = Buttons(menu.storeMenu, "Starter", "Super", "Mega", "SuperMega", "Jumbo", "RemoveAd",
+		GameObject[] store = Make.Buttons(menu.storeMenu, "Starter", "Super", "Mega", "SuperMega", "Jumbo", "RemoveAd",
 			"Twitter", "Facebook", "Restore", "Back");
 		menu.btnRestore = store[8];
 		string[] packs = { "Starter: 200 gems", "Super Pack: 500 gems", "Mega Pack: 1000 gems", "Super Mega Pack: 3000 gems",
@@ -56,9 +56,9 @@ public static class MainMenuScene
 		for(int i = 0; i < packs.Length; i++)
 		{
 			popup[i] = Make.Obj("Popup-" + store[i].name, menu.storeMenu, false);
-			Pop(popup[i]);
+			Make.Pop(popup[i]);
 			Make.Label("Text", popup[i], packs[i]);
-			Buttons(popup[i], i < 6 ? "Buy" : "OK", "Close");
+			Make.Buttons(popup[i], i < 6 ? "Buy" : "OK", "Close");
 		}
 		(menu.StarterInAppPopup, menu.SuperInAppPopup, menu.MegaInAppPopup, menu.SuperMegaInAppPopup) = (popup[0], popup[1], popup[2], popup[3]);
 		(menu.JumboInAppPopup, menu.removeAdPopup, menu.TwitterInAppPopup, menu.FBInAppPopup) = (popup[4], popup[5], popup[6], popup[7]);
@@ -68,13 +68,13 @@ public static class MainMenuScene
 		menu.gemCountLabel = Make.Label("Gems", menu.gameSelector, "0");
 		menu.lockImage = Make.Sprite("Lock", menu.gameSelector, "lock").gameObject;
 		menu.priceLabel = Make.Label("Price", menu.lockImage);
-		Buttons(menu.lockImage, "Unlock");
-		GameObject[] cars = Buttons(menu.gameSelector, "Previous", "NextCar", "Select", "Store", "Back");
+		Make.Buttons(menu.lockImage, "Unlock");
+		GameObject[] cars = Make.Buttons(menu.gameSelector, "Previous", "NextCar", "Select", "Store", "Back");
 		(menu.nextButton, menu.btnStore) = (cars[2].GetComponent<UIButton>(), cars[3].GetComponent<UIButton>());
 
 		menu.TrackSelectorUI = Panel(camera, "Anchor-TrackSelector");
 		menu.GemsCountTrackLabel = Make.Label("Gems", menu.TrackSelectorUI, "0");
-		Buttons(menu.TrackSelectorUI, "SilverHill", "Back");
+		Make.Buttons(menu.TrackSelectorUI, "SilverHill", "Back");
 		GameObject[] tracks = new GameObject[4];
 		for(int i = 0; i < 4; i++)
 		{
@@ -94,11 +94,11 @@ public static class MainMenuScene
 			UILabel row = Make.Label("Mission" + (i + 1), menu.LevelSelectorScrollView, (i + 1) + ". " + Constants.Achievements[i]);
 			row.transform.localPosition = new Vector3(0, -130f * i, 0);
 		}
-		Buttons(menu.acheivemntSelector, "Play", "Back");
+		Make.Buttons(menu.acheivemntSelector, "Play", "Back");
 
 		menu.LevelSelectPopup = Panel(camera, "LevelSelectPopup");
-		Pop(menu.LevelSelectPopup);
-		Buttons(menu.LevelSelectPopup, "Easy", "Hard", "Close");
+		Make.Pop(menu.LevelSelectPopup);
+		Make.Buttons(menu.LevelSelectPopup, "Easy", "Hard", "Close");
 
 		menu.carPrefabs = new GameObject[3];
 		string[] carNames = { "Military_Vehicle", "MilitaryCombat", "GAZ-66" };
@@ -129,29 +129,6 @@ public static class MainMenuScene
 
 	/// <summary> An anchor under the UI camera; all but the main menu start hidden. </summary>
 	static GameObject Panel(GameObject camera, string name, bool active = false) => Make.Obj(name, camera, active);
-
-	/// <summary> Buttons captioned with their names, in order. </summary>
-	static GameObject[] Buttons(GameObject parent, params string[] names)
-	{
-		GameObject[] buttons = new GameObject[names.Length];
-		for(int i = 0; i < names.Length; i++)
-			buttons[i] = Make.Button(names[i], parent, names[i]).gameObject;
-		return buttons;
-	}
-
-	/// <summary> A panel that slides in from the left each time it opens. </summary>
-	static void Slide(GameObject panel)
-	{
-		LeftToRightAnimation slide = panel.AddComponent<LeftToRightAnimation>();
-		(slide.startValue, slide.doEveryTime) = (-2, true);
-	}
-
-	/// <summary> A popup that grows in from a fifth of its size when it opens. </summary>
-	static void Pop(GameObject popup)
-	{
-		ScaleAnimator scale = popup.AddComponent<ScaleAnimator>();
-		(scale.fromScale, scale.addFactor) = (0.2f, 0.1f);
-	}
 
 	/// <summary>
 	/// A game car as a prefab, carrying the race scripts, body and rider that the showcase copy has to shed.

@@ -130,7 +130,7 @@ public static class TrackScene
 		hud.healthBtn = Make.Button("BuyHealth", hudObject, "Full health: 30 gems", false);
 		(hud.buyLifeBtn, hud.buyHealthBtn) = (hud.LifeBtn.gameObject, hud.healthBtn.gameObject);
 		UIButton pauseButton = Make.Button("PauseBtn", hudObject, "Pause");
-		Buttons(hudObject, "Horn", "WatchVideo");
+		Make.Buttons(hudObject, "Horn", "WatchVideo");
 		UILabel resumeCount = Make.Label("ResumeCount", hudObject, "3");
 
 		hud.screenBlur = Make.Sprite("ScreenBlur", ui, "blur", false).gameObject;
@@ -160,13 +160,13 @@ public static class TrackScene
 		hud.levelLogic = level;
 		level.hud = hud;
 		level.completedMenu = Menu(ui, "Anchor-Completed", "Mission completed", "Next", "Menu", "Levels");
-		Slide(level.completedMenu);
+		Make.Slide(level.completedMenu);
 		level.compliment = Make.Label("Compliment", level.completedMenu);
 		level.completeText = Make.Label("CompleteText", level.completedMenu);
 		level.WonBadge = Make.Sprite("WonBadge", level.completedMenu, "badge_1");
 		level.compliments = new[] { "Well driven, soldier!", "Outstanding convoy!", "Mission accomplished!" };
 		level.inCompleteMenu = Menu(ui, "Anchor-Incomplete", "Mission incomplete", "Retry", "Menu", "Levels");
-		Slide(level.inCompleteMenu);
+		Make.Slide(level.inCompleteMenu);
 		level.inCompleteText = Make.Label("InCompleteText", level.inCompleteMenu, "You missed:");
 		level.LostBadge = Make.Sprite("LostBadge", level.inCompleteMenu, "badge_1");
 		level.EmptyMsg = Make.Label("EmptyMsg", level.inCompleteMenu, "Reach the finish line").gameObject;
@@ -188,8 +188,7 @@ public static class TrackScene
 		(pause.resumeCount, pause.counterSound) = (resumeCount, Make.Clip("counter_tick"));
 		pause.pauseCollider = pauseButton.gameObject.AddComponent<BoxCollider>();
 		pause.pauseMenu = Menu(ui, "Anchor-Pause", "Paused", "Settings", "Restart", "Menu", "Store");
-		ScaleAnimator pop = pause.pauseMenu.AddComponent<ScaleAnimator>();
-		(pop.fromScale, pop.addFactor) = (0.2f, 0.1f);
+		Make.Pop(pause.pauseMenu);
 		pause.ResumeButton = Make.Button("Resume", pause.pauseMenu, "Resume");
 		pause.settingsMenu = Make.Obj("Anchor-Setting", ui, false);
 		GameObject settings = Make.Obj("Panel", pause.settingsMenu);
@@ -198,7 +197,7 @@ public static class TrackScene
 			UISlider slider = Make.Slider("Slider-" + s[0], settings, 0.5f, s[1]);
 			slider.gameObject.AddComponent<Settings>().volSlider = slider;
 		}
-		GameObject[] inputButtons = Buttons(settings, "Tilt", "Touch", "Reset", "Back");
+		GameObject[] inputButtons = Make.Buttons(settings, "Tilt", "Touch", "Reset", "Back");
 		(pause.tiltBtn, pause.touchBtn) = (inputButtons[0], inputButtons[1]);
 		pause.ConfirmationMsg = Menu(ui, "Anchor-ConfirmMenu", "Leave the mission?", "Yes", "No");
 		pause.RestartConfirmationObj = Menu(ui, "Anchor-ConfirmRestart", "Restart the mission?", "Yes", "No");
@@ -323,22 +322,7 @@ public static class TrackScene
 	{
 		GameObject menu = Make.Obj(name, parent, false);
 		Make.Label("Title", menu, title);
-		Buttons(menu, buttons);
+		Make.Buttons(menu, buttons);
 		return menu;
-	}
-
-	static GameObject[] Buttons(GameObject parent, params string[] names)
-	{
-		GameObject[] buttons = new GameObject[names.Length];
-		for(int i = 0; i < names.Length; i++)
-			buttons[i] = Make.Button(names[i], parent, names[i]).gameObject;
-		return buttons;
-	}
-
-	/// <summary> A menu that slides in from the left each time it opens. </summary>
-	static void Slide(GameObject menu)
-	{
-		LeftToRightAnimation slide = menu.AddComponent<LeftToRightAnimation>();
-		(slide.startValue, slide.doEveryTime) = (-2, true);
 	}
 }

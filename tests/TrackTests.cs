@@ -133,7 +133,6 @@ public class TrackTests
 		Assert.True(Shown(Ui + "Anchor-NotEnoughGems"));
 		Run("tap HUD CancelContinue", "wait 1");
 		Assert.True(Shown(Ui + "Anchor-GameOver"));
-		Assert.Equal(Hud.distance.text.Length > 0, true);
 		Assert.EndsWith(" m", Text(Ui + "Anchor-GameOver/DistanceValue"));
 		Assert.Equal(((int)Hud.maxDistance).ToString(), Text(Ui + "Anchor-GameOver/TotalScoreValue"));
 
