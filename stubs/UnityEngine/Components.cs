@@ -58,15 +58,11 @@ namespace UnityEngine
 	public sealed class Collision
 	{
 		public GameObject gameObject;
-		public Collider collider;
-		public Rigidbody rigidbody;
-		public Transform transform => gameObject.transform;
 	}
 
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
 		public float distance;
 		public Transform transform => collider.transform;
 	}
@@ -117,8 +113,8 @@ namespace UnityEngine
 				}
 				else
 				{
-					Send(a, "OnCollisionEnter", new Collision { gameObject = b.gameObject, collider = b, rigidbody = b.attachedRigidbody });
-					Send(b, "OnCollisionEnter", new Collision { gameObject = a.gameObject, collider = a, rigidbody = a.attachedRigidbody });
+					Send(a, "OnCollisionEnter", new Collision { gameObject = b.gameObject });
+					Send(b, "OnCollisionEnter", new Collision { gameObject = a.gameObject });
 				}
 			}
 		}
@@ -159,7 +155,7 @@ namespace UnityEngine
 					far = Math.Min(far, Math.Max(t1, t2));
 				}
 				if(!inside && near <= far && near < hitInfo.distance)
-					hitInfo = new RaycastHit { collider = c, distance = near, point = origin + d * near };
+					hitInfo = new RaycastHit { collider = c, distance = near };
 			}
 			return hitInfo.collider != null;
 		}

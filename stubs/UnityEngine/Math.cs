@@ -114,7 +114,6 @@ namespace UnityEngine
 		public Color(float r, float g, float b, float a = 1) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public static Color red => new Color(1, 0, 0);
 		public static Color green => new Color(0, 1, 0);
-		public static Color white => new Color(1, 1, 1);
 	}
 
 	public static class Mathf
@@ -124,7 +123,6 @@ namespace UnityEngine
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 		public static float Clamp01(float v) => Clamp(v, 0, 1);
 		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
-		public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
 		public static float Abs(float v) => Math.Abs(v);
 		public static float Sign(float v) => v >= 0 ? 1 : -1;
 		public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);

@@ -150,7 +150,6 @@ namespace UnityEngine
 		internal readonly List<EngineHost.Invocation> invocations = new List<EngineHost.Invocation>();
 
 		public Coroutine StartCoroutine(IEnumerator routine) => EngineHost.StartRoutine(this, routine);
-		public void StopAllCoroutines() => routines.Clear();
 
 		public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, 0);
 

@@ -36,7 +36,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum KeyCode { None, Escape, S, Space, Return }
+	public enum KeyCode { None, Escape, S }
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
