@@ -169,7 +169,7 @@ namespace UnityEngine
 			}
 			foreach(MonoBehaviour mb in Behaviours(true))
 				Call(mb, "Update");
-			foreach(MonoBehaviour mb in Behaviours(false).ToList())
+			foreach(MonoBehaviour mb in Behaviours(false))
 			{
 				foreach(Routine r in mb.routines.ToList())
 					if(!r.done && Ready(r))
