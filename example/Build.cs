@@ -64,13 +64,24 @@ public static class Build
 	/// <summary> A blank placeholder for a sound: no art ships with the scripts. </summary>
 	public static AudioClip Clip(string name) => new AudioClip(name);
 
-	/// <summary> Buttons captioned with their names, in order. </summary>
-	public static GameObject[] Buttons(GameObject parent, params string[] names)
+	/// <summary> Buttons, each given as "Name:Message", captioned with their names and wired to send their messages to target. </summary>
+	public static GameObject[] Buttons(GameObject parent, GameObject target, params string[] wiring)
 	{
-		GameObject[] buttons = new GameObject[names.Length];
-		for(int i = 0; i < names.Length; i++)
-			buttons[i] = Button(names[i], parent, names[i]).gameObject;
+		GameObject[] buttons = new GameObject[wiring.Length];
+		for(int i = 0; i < wiring.Length; i++)
+		{
+			string[] nameAndMessage = wiring[i].Split(':');
+			buttons[i] = Wire(Button(nameAndMessage[0], parent, nameAndMessage[0]).gameObject, target, nameAndMessage[1]);
+		}
 		return buttons;
+	}
+
+	/// <summary> Wires a click on the button to send the message to target, as the editor's UIButtonMessage does. </summary>
+	public static GameObject Wire(GameObject button, GameObject target, string functionName)
+	{
+		UIButtonMessage message = button.AddComponent<UIButtonMessage>();
+		(message.target, message.functionName) = (target, functionName);
+		return button;
 	}
 
 	/// <summary> A panel that slides in from the left each time it opens. </summary>

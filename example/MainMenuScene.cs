@@ -4,7 +4,8 @@ using Make = Build;
 
 /// <summary>
 /// Scene 0, the main menu, laid out as the editor would have: the NGUI root with one anchor per panel
-/// (only the main menu showing), the MainMenu script wired to all of them, the three showcase car prefabs,
+/// (only the main menu showing), the MainMenu script wired to all of them and every button wired to its handler on
+/// MainMenu, the three showcase car prefabs,
 /// the background music, the ads, billing and sign-in objects, blank art and clips.
 /// </summary>
 public static class MainMenuScene
@@ -14,9 +15,11 @@ public static class MainMenuScene
 		GameObject camera = Make.Obj("Camera", Make.Obj("UI Root"));
 		camera.AddComponent<Camera>();
 		MainMenu menu = Make.Obj("MainMenu").AddComponent<MainMenu>();
+		GameObject script = menu.gameObject;
 
 		menu.mainMenu = Panel(camera, "Anchor-Main", true);
-		Make.Buttons(menu.mainMenu, "Play", "Settings", "Help", "Store", "RateUs", "Facebook", "Twitter");
+		Make.Buttons(menu.mainMenu, script, "Play:Play", "Rescue:RescueOnClick", "Endless:EndlessOnClick", "Settings:Settings",
+			"Help:HelpMenu", "Store:StoreOnClick", "RateUs:HighScore", "Facebook:facebookOnClick", "Twitter:twitterOnClick");
 
 		menu.settingMenu = Panel(camera, "Anchor-Setting");
 		GameObject settings = Make.Obj("Panel", menu.settingMenu);
@@ -27,13 +30,14 @@ public static class MainMenuScene
 			Make.Label("Label-" + s[0], settings, s[0]);
 			Make.Slider("Slider-" + s[0], settings, 0.5f, s[1]).gameObject.AddComponent<Settings>();
 		}
-		GameObject[] toggles = Make.Buttons(settings, "KM", "Miles", "Tilt", "Touch", "Reset", "Back");
+		GameObject[] toggles = Make.Buttons(settings, script, "KM:KmBtnPressed", "Miles:MilesBtnPressed", "Tilt:tiltBtnPressed",
+			"Touch:touchBtnPressed", "Reset:ResetSettings", "Back:Back");
 		(menu.KmBtn, menu.MilesBtn, menu.tiltBtn, menu.touchBtn) = (toggles[0], toggles[1], toggles[2], toggles[3]);
 
 		menu.exitMenu = Panel(camera, "Anchor-Exit");
 		Make.Pop(menu.exitMenu);
 		Make.Label("Question", menu.exitMenu, "Do you really want to quit?");
-		Make.Buttons(menu.exitMenu, "Yes", "No");
+		Make.Buttons(menu.exitMenu, script, "Yes:Exit", "No:dontExit");
 
 		menu.loadingContent = Panel(camera, "Anchor-Loading");
 		Make.Label("Label", menu.loadingContent, "Loading...");
@@ -43,22 +47,25 @@ public static class MainMenuScene
 		GameObject help = Make.Obj("Panel", menu.helpMenu);
 		Make.Slide(help);
 		Make.Label("Text", help, "Tilt or touch to steer. Drive the soldiers to the finish line, collect gems, avoid traffic.");
-		Make.Buttons(help, "Back");
+		Make.Buttons(help, script, "Back:Back");
 
 		menu.storeMenu = Panel(camera, "Anchor-Store");
 		Make.Label("Title", menu.storeMenu, "Store");
-		GameObject[] store = Make.Buttons(menu.storeMenu, "Starter", "Super", "Mega", "SuperMega", "Jumbo", "RemoveAd",
-			"Twitter", "Facebook", "Restore", "Back");
+		GameObject[] store = Make.Buttons(menu.storeMenu, script, "Starter:StarterInAppOnClick", "Super:SuperInAppOnClick",
+			"Mega:MegaInAppOnClick", "SuperMega:SuperMegaInAppOnClick", "Jumbo:JumboInAppOnClick", "RemoveAd:RemoveAdOnClick",
+			"Twitter:TwitterInAppPopupOnClick", "Facebook:FBFreeGemPopupOnClick", "Restore:RestoreProducts", "Back:BackFromStore");
 		menu.btnRestore = store[8];
 		string[] packs = { "Starter: 200 gems", "Super Pack: 500 gems", "Mega Pack: 1000 gems", "Super Mega Pack: 3000 gems",
 			"Jumbo Pack: 10000 gems", "Remove ads", "Follow us on Twitter for free gems", "Like us on Facebook for free gems" };
+		string[] take = { "Buy:StarterBuyOnClick", "Buy:SuperBuyOnClick", "Buy:MegaBuyOnClick", "Buy:SuperMegaBuyOnClick",
+			"Buy:JumboBuyOnClick", "Buy:RemoveAdBuyOnClick", "OK:twitterForGems", "OK:fbForGems" };
 		GameObject[] popup = new GameObject[packs.Length];
 		for(int i = 0; i < packs.Length; i++)
 		{
 			popup[i] = Make.Obj("Popup-" + store[i].name, menu.storeMenu, false);
 			Make.Pop(popup[i]);
 			Make.Label("Text", popup[i], packs[i]);
-			Make.Buttons(popup[i], i < 6 ? "Buy" : "OK", "Close");
+			Make.Buttons(popup[i], script, take[i], "Close:InAppBackBtnClick");
 		}
 		(menu.StarterInAppPopup, menu.SuperInAppPopup, menu.MegaInAppPopup, menu.SuperMegaInAppPopup) = (popup[0], popup[1], popup[2], popup[3]);
 		(menu.JumboInAppPopup, menu.removeAdPopup, menu.TwitterInAppPopup, menu.FBInAppPopup) = (popup[4], popup[5], popup[6], popup[7]);
@@ -68,20 +75,22 @@ public static class MainMenuScene
 		menu.gemCountLabel = Make.Label("Gems", menu.gameSelector, "0");
 		menu.lockImage = Make.Sprite("Lock", menu.gameSelector, "lock").gameObject;
 		menu.priceLabel = Make.Label("Price", menu.lockImage);
-		Make.Buttons(menu.lockImage, "Unlock");
-		GameObject[] cars = Make.Buttons(menu.gameSelector, "Previous", "NextCar", "Select", "Store", "Back");
+		Make.Buttons(menu.lockImage, script, "Unlock:carUnlock");
+		GameObject[] cars = Make.Buttons(menu.gameSelector, script, "Previous:PreviousCarAction", "NextCar:NextCarAction",
+			"Select:carSelectorNext", "Store:StoreOnClick", "Back:Back");
 		(menu.nextButton, menu.btnStore) = (cars[2].GetComponent<UIButton>(), cars[3].GetComponent<UIButton>());
 
 		menu.TrackSelectorUI = Panel(camera, "Anchor-TrackSelector");
 		menu.GemsCountTrackLabel = Make.Label("Gems", menu.TrackSelectorUI, "0");
-		Make.Buttons(menu.TrackSelectorUI, "SilverHill", "Back");
+		Make.Buttons(menu.TrackSelectorUI, script, "SilverHill:SilverHillSelected", "Back:BackFromTrackSelector");
+		string[] trackMessages = { "PurchaseDecayedHill", "DecayedHillSelected", "PurchaseWhiteHills", "WhiteHillSelected" };
 		GameObject[] tracks = new GameObject[4];
 		for(int i = 0; i < 4; i++)
 		{
 			string hill = i < 2 ? "DecayedHill" : "WhiteHill", state = i % 2 == 0 ? "Locked" : "Unlocked";
 			tracks[i] = Make.Sprite(hill + state, menu.TrackSelectorUI, hill + "_" + state).gameObject;
 			int price = i < 2 ? Constants.DecayedHillPrice : Constants.WhiteHillPrice;
-			Make.Button("Button", tracks[i], i % 2 == 0 ? "Unlock for " + price + " gems" : hill);
+			Make.Wire(Make.Button("Button", tracks[i], i % 2 == 0 ? "Unlock for " + price + " gems" : hill).gameObject, script, trackMessages[i]);
 		}
 		(menu.DecayedHillLocked, menu.DecayedHillUnlocked, menu.WhiteHillLocked, menu.WhiteHillUnlocked) = (tracks[0], tracks[1], tracks[2], tracks[3]);
 
@@ -94,11 +103,11 @@ public static class MainMenuScene
 			UILabel row = Make.Label("Mission" + (i + 1), menu.LevelSelectorScrollView, (i + 1) + ". " + Constants.Achievements[i]);
 			row.transform.localPosition = new Vector3(0, -130f * i, 0);
 		}
-		Make.Buttons(menu.acheivemntSelector, "Play", "Back");
+		Make.Buttons(menu.acheivemntSelector, script, "Play:SelectComplexityLevel", "Back:BackFromMission");
 
 		menu.LevelSelectPopup = Panel(camera, "LevelSelectPopup");
 		Make.Pop(menu.LevelSelectPopup);
-		Make.Buttons(menu.LevelSelectPopup, "Easy", "Hard", "Close");
+		Make.Buttons(menu.LevelSelectPopup, script, "Easy:EasyLevelBtn", "Hard:HardLevelBtn", "Close:EasyhardSideClick");
 
 		menu.carPrefabs = new GameObject[3];
 		string[] carNames = { "Military_Vehicle", "MilitaryCombat", "GAZ-66" };

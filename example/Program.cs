@@ -11,7 +11,7 @@ using UnityEngine;
 /// </summary>
 public static class Player
 {
-	const string Usage = "commands: tap OBJECT MESSAGE [ARG] | slide OBJECT VALUE | key KEYCODE | tilt X | touch FRACTION"
+	const string Usage = "commands: tap OBJECT MESSAGE | slide OBJECT VALUE | key KEYCODE | tilt X | touch FRACTION"
 		+ " | release | focus false|true | gui TEXT | wait SECONDS | show | prefs";
 
 	/// <summary> Empties the engine, registers the four scenes and loads the main menu. </summary>
@@ -42,20 +42,8 @@ public static class Player
 			switch(word[0])
 			{
 			case "tap" when word.Length >= 3:
-				// The object's name may hold spaces: the shortest run of words naming an active object.
-				int n = 1;
-				while(n < word.Length - 2 && GameObject.Find(string.Join(" ", word.Skip(1).Take(n))) == null)
-					n++;
-				GameObject target = GameObject.Find(string.Join(" ", word.Skip(1).Take(n)));
-				if(target == null)
-				{
-					Console.WriteLine("no active object " + word[1]);
+				if(!Tap(string.Join(" ", word.Skip(1).Take(word.Length - 2)), word[word.Length - 1]))
 					return;
-				}
-				if(word.Length == n + 2)
-					target.SendMessage(word[n + 1]);
-				else
-					target.SendMessage(word[n + 1], Arg(string.Join(" ", word.Skip(n + 2))));
 				break;
 			case "slide" when word.Length >= 3:
 				string name = string.Join(" ", word.Skip(1).Take(word.Length - 2));
@@ -109,6 +97,25 @@ public static class Player
 		EngineHost.Frame();
 	}
 
+	/// <summary>
+	/// Touches a button on screen that is wired to send the message to the object (name or path), as a finger would;
+	/// where there is none, or it is disabled, nothing happens and one line says so.
+	/// </summary>
+	static bool Tap(string target, string message)
+	{
+		List<UIButtonMessage> wired = EngineHost.Objects().Select(g => g.GetComponent<UIButtonMessage>())
+			.Where(m => m != null && m.functionName == message && m.target != null
+				&& ("/" + PathOf(m.target)).EndsWith("/" + target)).ToList();
+		foreach(UIButtonMessage button in wired)
+			if(button.GetComponent<UIButton>().Click())
+				return true;
+		if(wired.Count == 0)
+			Console.WriteLine("no button sends " + message + " to " + target);
+		else
+			Console.WriteLine(PathOf(wired[0].gameObject) + " is " + (wired[0].gameObject.activeInHierarchy ? "disabled" : "not on screen"));
+		return false;
+	}
+
 	/// <summary> One line per active object with a UI widget: its path from the root, then each widget's state. </summary>
 	public static string Screen()
 	{
@@ -126,24 +133,23 @@ public static class Player
 			if(sprite != null) widgets.Add("sprite " + sprite.spriteName);
 			if(slider != null) widgets.Add("slider " + slider.value.ToString("0.00", CultureInfo.InvariantCulture));
 			if(button != null) widgets.Add("button " + (button.isEnabled ? "enabled" : "disabled"));
-			if(widgets.Count == 0)
-				continue;
-			string path = go.name;
-			for(Transform t = go.transform.parent; t != null; t = t.parent)
-				path = t.name + "/" + path;
-			screen.AppendLine(path + "  " + string.Join("  ", widgets));
+			UIButtonMessage message = go.GetComponent<UIButtonMessage>();
+			UIButtonActivate activate = go.GetComponent<UIButtonActivate>();
+			if(message != null) widgets.Add("-> " + message.target.name + "." + message.functionName);
+			if(activate != null) widgets.Add("-> " + (activate.state ? "shows " : "hides ") + activate.target.name);
+			if(widgets.Count > 0)
+				screen.AppendLine(PathOf(go) + "  " + string.Join("  ", widgets));
 		}
 		return screen.ToString();
 	}
 
-	/// <summary> A typed argument: an int if it parses, else a float, else the text. </summary>
-	static object Arg(string text)
+	/// <summary> The object's path from its root, as GameObject.Find takes it. </summary>
+	static string PathOf(GameObject go)
 	{
-		if(int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i))
-			return i;
-		if(float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float f))
-			return f;
-		return text;
+		string path = go.name;
+		for(Transform t = go.transform.parent; t != null; t = t.parent)
+			path = t.name + "/" + path;
+		return path;
 	}
 
 	static float Number(string text) => float.Parse(text, NumberStyles.Float, CultureInfo.InvariantCulture);

@@ -6,7 +6,8 @@ using Make = Build;
 /// +z whose 82 numbered waypoints (the right path the player drives, the left path of oncoming traffic) rise toward
 /// the finish line; walls, locked sections and a track patch; the three vehicles (only the chosen one is woken, by
 /// VehicleActivator); the traffic, gem and health-kit prefabs; the NGUI root with the HUD, pause, settings, store,
-/// continue, game-over and mission menus; the services' stand-ins. The tracks differ only in their title.
+/// continue, game-over and mission menus, each button wired to its handler on the HUD, Pause, GameOver or the chosen
+/// vehicle; the services' stand-ins. The tracks differ only in their title.
 /// </summary>
 public static class TrackScene
 {
@@ -129,29 +130,41 @@ public static class TrackScene
 		hud.LifeBtn = Make.Button("BuyLife", hudObject, "+1 Life: 70 gems", false);
 		hud.healthBtn = Make.Button("BuyHealth", hudObject, "Full health: 30 gems", false);
 		(hud.buyLifeBtn, hud.buyHealthBtn) = (hud.LifeBtn.gameObject, hud.healthBtn.gameObject);
-		UIButton pauseButton = Make.Button("PauseBtn", hudObject, "Pause");
-		Make.Buttons(hudObject, "Horn", "WatchVideo");
+		GameObject pauseObject = Make.Obj("Pause");
+		Make.Wire(hud.LifeBtn.gameObject, hudObject, "buyLife");
+		Make.Wire(hud.healthBtn.gameObject, hudObject, "buyHealth");
+		GameObject pauseButton = Make.Wire(Make.Button("PauseBtn", hudObject, "Pause").gameObject, pauseObject, "checkPause");
+		GameObject horn = Make.Button("Horn", hudObject, "Horn").gameObject;	// wired to the chosen vehicle below
+		Make.Buttons(hudObject, hudObject, "WatchVideo:watchAdsOnClick");
 		UILabel resumeCount = Make.Label("ResumeCount", hudObject, "3");
 
 		hud.screenBlur = Make.Sprite("ScreenBlur", ui, "blur", false).gameObject;
-		hud.tutorialScreen = Menu(ui, "Anchor-Tutorial", "Tilt the phone or touch a side of the screen to steer", "Tilt", "Touch");
-		hud.continueScreen = Menu(ui, "Anchor-Continue", "Continue for 50 gems?", "WatchVideo", "GiveUp");
+		hud.tutorialScreen = Menu(ui, "Anchor-Tutorial", "Tilt the phone or touch a side of the screen to steer", hudObject,
+			"Tilt:tiltPressed", "Touch:touchePressed");
+		hud.continueScreen = Menu(ui, "Anchor-Continue", "Continue for 50 gems?", hudObject, "ContinueWithGems:ContinueWithGems",
+			"WatchVideo:watchAdsOnClick", "GiveUp:CancelContinue", "EndMission:CancelContinueRescue");
 		hud.continueGemsLabel = Make.Label("GemCount", hud.continueScreen, "0");
-		hud.continueGemsBtn = Make.Button("ContinueWithGems", hud.continueScreen, "Continue");
-		hud.notEnoughGemsScreen = Menu(ui, "Anchor-NotEnoughGems", "Not enough gems", "BuyGems", "GiveUp");
-		GameObject gameOverMenu = Menu(ui, "Anchor-GameOver", "Game Over", "Restart", "Menu");
+		hud.continueGemsBtn = hud.continueScreen.transform.Find("ContinueWithGems").GetComponent<UIButton>();
+		hud.notEnoughGemsScreen = Menu(ui, "Anchor-NotEnoughGems", "Not enough gems", hudObject, "BuyGems:BuyGems", "GiveUp:CancelContinue");
+		GameObject gameOverMenu = Menu(ui, "Anchor-GameOver", "Game Over", null);
+		Make.Buttons(gameOverMenu, gameOverMenu, "Restart:Restart", "Menu:MainMenu");
 		Audio(gameOverMenu, "tally");
 		GameOver gameOver = gameOverMenu.AddComponent<GameOver>();
 		(gameOver.distanceLabel, gameOver.gemsLabel) = (Make.Label("DistanceValue", gameOverMenu), Make.Label("GemsValue", gameOverMenu));
 		(gameOver.healthLabel, gameOver.TotalScoreLabel) = (Make.Label("HealthKitValue", gameOverMenu), Make.Label("TotalScoreValue", gameOverMenu));
 		hud.gameOverMenu = gameOverMenu;
-		hud.rescueGameOver = Menu(ui, "Anchor-MissionFailed", "Mission failed", "Retry", "Menu");
+		hud.rescueGameOver = Menu(ui, "Anchor-MissionFailed", "Mission failed", hudObject, "Retry:RescueRetry", "Menu:ReturnToMainMenu");
 		hud.LostBadge = Make.Sprite("LostBadge", hud.rescueGameOver, "badge_1");
-		GameObject store = Menu(ui, "Anchor-Store", "Store", "Starter", "Super", "Mega", "SuperMega", "Jumbo", "RemoveAd", "Twitter", "Facebook", "Back");
+		GameObject store = Menu(ui, "Anchor-Store", "Store", hudObject, "Starter:StarterInAppOnClick", "Super:SuperInAppOnClick",
+			"Mega:MegaInAppOnClick", "SuperMega:SuperMegaInAppOnClick", "Jumbo:JumboInAppOnClick", "RemoveAd:RemoveAdOnClick",
+			"Twitter:TwitterInAppPopupOnClick", "Facebook:FBFreeGemPopupOnClick");
+		Make.Buttons(store, pauseObject, "Back:Back");
 		GameObject[] popups = new GameObject[8];
 		string[] popupNames = { "RemoveAd", "Starter", "SuperPack", "MegaPack", "SuperMegaPack", "JumboPack", "Twitter", "Facebook" };
+		string[] take = { "Buy:RemoveAdBuyOnClick", "Buy:StarterBuyOnClick", "Buy:SuperBuyOnClick", "Buy:MegaBuyOnClick",
+			"Buy:SuperMegaBuyOnClick", "Buy:JumboBuyOnClick", "OK:twitterForGems", "OK:fbForGems" };
 		for(int i = 0; i < 8; i++)
-			popups[i] = Menu(store, "Popup-" + popupNames[i], popupNames[i], "Buy", "Close");
+			popups[i] = Menu(store, "Popup-" + popupNames[i], popupNames[i], hudObject, take[i], "Close:InAppBackBtnClick");
 		(hud.removeAdPopup, hud.StarterInAppPopup, hud.SuperInAppPopup, hud.MegaInAppPopup) = (popups[0], popups[1], popups[2], popups[3]);
 		(hud.SuperMegaInAppPopup, hud.JumboInAppPopup, hud.TwitterInAppPopup, hud.FBInAppPopup) = (popups[4], popups[5], popups[6], popups[7]);
 
@@ -159,14 +172,14 @@ public static class TrackScene
 		LevelLogic level = Make.Obj("LevelLogic").AddComponent<LevelLogic>();
 		hud.levelLogic = level;
 		level.hud = hud;
-		level.completedMenu = Menu(ui, "Anchor-Completed", "Mission completed", "Next", "Menu", "Levels");
-		Make.Slide(level.completedMenu);
+		level.completedMenu = Menu(ui, "Anchor-Completed", "Mission completed", hudObject, "Next:RescueNextLevel", "Menu:ReturnToMainMenu",
+			"Levels:ReturnToLevels");
 		level.compliment = Make.Label("Compliment", level.completedMenu);
 		level.completeText = Make.Label("CompleteText", level.completedMenu);
 		level.WonBadge = Make.Sprite("WonBadge", level.completedMenu, "badge_1");
 		level.compliments = new[] { "Well driven, soldier!", "Outstanding convoy!", "Mission accomplished!" };
-		level.inCompleteMenu = Menu(ui, "Anchor-Incomplete", "Mission incomplete", "Retry", "Menu", "Levels");
-		Make.Slide(level.inCompleteMenu);
+		level.inCompleteMenu = Menu(ui, "Anchor-Incomplete", "Mission incomplete", hudObject, "Retry:RescueRetry", "Menu:ReturnToMainMenu",
+			"Levels:ReturnToLevels");
 		level.inCompleteText = Make.Label("InCompleteText", level.inCompleteMenu, "You missed:");
 		level.LostBadge = Make.Sprite("LostBadge", level.inCompleteMenu, "badge_1");
 		level.EmptyMsg = Make.Label("EmptyMsg", level.inCompleteMenu, "Reach the finish line").gameObject;
@@ -181,15 +194,18 @@ public static class TrackScene
 		(level.groundYAddition, level.wayPointAdditions) = (new[] { 0, 0.5f, 1 }, new[] { 80, 81, 82 });
 
 		// Pause, its menus and the settings sliders.
-		GameObject pauseObject = Make.Obj("Pause");
 		Pause pause = pauseObject.AddComponent<Pause>();
 		Audio(pauseObject, "pause");
 		(pause.objAd, pause.storeMenu, pause.gameOverMenu, pause.screenBlur) = (ads, store, gameOverMenu, hud.screenBlur);
 		(pause.resumeCount, pause.counterSound) = (resumeCount, Make.Clip("counter_tick"));
-		pause.pauseCollider = pauseButton.gameObject.AddComponent<BoxCollider>();
-		pause.pauseMenu = Menu(ui, "Anchor-Pause", "Paused", "Settings", "Restart", "Menu", "Store");
+		pause.pauseCollider = pauseButton.AddComponent<BoxCollider>();
+		pause.pauseMenu = Menu(ui, "Anchor-Pause", "Paused", pauseObject, "Resume:Resumed", "Settings:Settings", "Restart:RestartConfirmation",
+			"Menu:MenuBtnClicked", "Store:Store");
+		// The store opens from the pause menu's Store by the editor's wiring alone, after Pause.Store has noted the pause menu.
+		UIButtonActivate openStore = pause.pauseMenu.transform.Find("Store").gameObject.AddComponent<UIButtonActivate>();
+		openStore.target = store;
 		Make.Pop(pause.pauseMenu);
-		pause.ResumeButton = Make.Button("Resume", pause.pauseMenu, "Resume");
+		pause.ResumeButton = pause.pauseMenu.transform.Find("Resume").GetComponent<UIButton>();
 		pause.settingsMenu = Make.Obj("Anchor-Setting", ui, false);
 		GameObject settings = Make.Obj("Panel", pause.settingsMenu);
 		foreach(string[] s in new[] { new[] { "Music", "musicVolume" }, new[] { "Sound", "fxSound" } })
@@ -197,11 +213,12 @@ public static class TrackScene
 			UISlider slider = Make.Slider("Slider-" + s[0], settings, 0.5f, s[1]);
 			slider.gameObject.AddComponent<Settings>().volSlider = slider;
 		}
-		GameObject[] inputButtons = Make.Buttons(settings, "Tilt", "Touch", "Reset", "Back");
+		GameObject[] inputButtons = Make.Buttons(settings, pauseObject, "Tilt:tiltBtnPressed", "Touch:touchBtnPressed", "Reset:ResetSettings",
+			"Back:Back");
 		(pause.tiltBtn, pause.touchBtn) = (inputButtons[0], inputButtons[1]);
-		pause.ConfirmationMsg = Menu(ui, "Anchor-ConfirmMenu", "Leave the mission?", "Yes", "No");
-		pause.RestartConfirmationObj = Menu(ui, "Anchor-ConfirmRestart", "Restart the mission?", "Yes", "No");
-		pause.InfoMsgPopup = Menu(ui, "InfoMsgPopup", "This vehicle is in use");
+		pause.ConfirmationMsg = Menu(ui, "Anchor-ConfirmMenu", "Leave the mission?", pauseObject, "Yes:MenuConfirmationOkBtnClicked", "No:CancelMenu");
+		pause.RestartConfirmationObj = Menu(ui, "Anchor-ConfirmRestart", "Restart the mission?", pauseObject, "Yes:Restart", "No:CancelRestart");
+		pause.InfoMsgPopup = Menu(ui, "InfoMsgPopup", "This vehicle is in use", pauseObject, "Close:ToastSideClick");
 
 		// The three vehicles, all asleep; VehicleActivator wakes the chosen one.
 		CarMain carMain = Make.Obj("CarMain").AddComponent<CarMain>();
@@ -252,6 +269,7 @@ public static class TrackScene
 				(carMain.charactersOnTop, carMain.Payload, cameraControl.Target2) = (riders, body, cameras.CameraLookAtPoint);
 				(sound.car, pause.playerCar, hud.playerCar) = (engine, car, car);
 				(hud.gameLogics, level.gameLogic, level.collisionInfo) = (logic, logic, collisions);
+				Make.Wire(horn, car, "viewFront");
 			}
 		}
 		Make.Obj("VehicleActivator").AddComponent<VehicleActivator>().vehicles = vehicles;
@@ -317,12 +335,12 @@ public static class TrackScene
 		return source;
 	}
 
-	/// <summary> A hidden panel with its title and buttons captioned with their names. </summary>
-	static GameObject Menu(GameObject parent, string name, string title, params string[] buttons)
+	/// <summary> A hidden panel with its title and buttons ("Name:Message") wired to target. </summary>
+	static GameObject Menu(GameObject parent, string name, string title, GameObject target, params string[] buttons)
 	{
 		GameObject menu = Make.Obj(name, parent, false);
 		Make.Label("Title", menu, title);
-		Make.Buttons(menu, buttons);
+		Make.Buttons(menu, target, buttons);
 		return menu;
 	}
 }

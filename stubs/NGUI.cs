@@ -1,5 +1,5 @@
 // Stand-in for NGUI, the engine's UI plug-in: widgets only keep their state (there is no renderer); the host
-// prints them and drags the sliders.
+// prints them, drags the sliders and touches the buttons, whose click components do what the editor wired.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour { }
@@ -18,9 +18,36 @@ public class UISprite : UIWidget
 public class UIButton : UIWidget
 {
 	public bool isEnabled = true;
+
+	/// <summary> A touch: the button's click components get OnClick, only while it is on screen and enabled. </summary>
+	public bool Click()
+	{
+		if(!gameObject.activeInHierarchy || !isEnabled)
+			return false;
+		SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		return true;
+	}
 }
 
-/// <summary> A slider tells its receiver, by its function name, whenever its value changes. </summary>
+/// <summary> The editor's wiring of a click: it sends functionName to target. </summary>
+public class UIButtonMessage : MonoBehaviour
+{
+	public GameObject target;
+	public string functionName;
+
+	void OnClick() => target.SendMessage(functionName);
+}
+
+/// <summary> The editor's wiring of a click that shows (state true) or hides target. </summary>
+public class UIButtonActivate : MonoBehaviour
+{
+	public GameObject target;
+	public bool state = true;
+
+	void OnClick() => target.SetActive(state);
+}
+
+/// <summary> A slider keeps its value between 0 and 1 and tells its receiver, by its function name, whenever it changes. </summary>
 public class UISlider : UIWidget
 {
 	public GameObject eventReceiver;
@@ -32,9 +59,10 @@ public class UISlider : UIWidget
 		get => current;
 		set
 		{
-			if(current == value)
+			float clamped = Mathf.Clamp01(value);
+			if(current == clamped)
 				return;
-			current = value;
+			current = clamped;
 			if(eventReceiver != null && !string.IsNullOrEmpty(functionName))
 				eventReceiver.SendMessage(functionName, current, SendMessageOptions.DontRequireReceiver);
 		}

@@ -32,7 +32,14 @@ static class Harness
 	/// <summary> From the main menu to the start of a race on the SILVER track, with the car on show. </summary>
 	public static void Race(string level = "Easy")
 	{
-		Run("tap MainMenu Play", "tap MainMenu carSelectorNext", "tap MainMenu SilverHillSelected", "tap MainMenu " + level + "LevelBtn", "wait 0.2");
+		Run("tap MainMenu Play", "tap MainMenu carSelectorNext", "tap MainMenu SilverHillSelected", "tap MainMenu SelectComplexityLevel",
+			"tap MainMenu " + level + "LevelBtn", "wait 0.2");
+	}
+
+	/// <summary> From a race back to the main menu through the pause menu and its confirmation. </summary>
+	public static void Leave()
+	{
+		Run("key Escape", "tap Pause MenuBtnClicked", "tap Pause MenuConfirmationOkBtnClicked");
 	}
 
 	public static GameObject Car => GameObject.Find(Constants.currentVehicleName);

@@ -97,6 +97,7 @@ public class MainMenuTests
 		InterstitialAd.fillForTest = true;
 		EngineHost.LoadScene(0);
 		PlayerPrefs.SetInt("AcheivementsCompleted", 5);
+		PlayerPrefs.SetInt(Constants.CurrentCarPrefs + "MilitaryCombat", 1);
 		Run("tap MainMenu Play", "tap MainMenu NextCarAction", "tap MainMenu carSelectorNext");
 		Assert.Equal("MilitaryCombat", Constants.currentVehicleName);
 		Assert.True(Script.TrackSelectorUI.activeSelf);
@@ -143,10 +144,10 @@ public class MainMenuTests
 		Run("tap MainMenu KmBtnPressed");
 		Assert.Equal("MILES", PlayerPrefs.GetString(Constants.PREF_DIST_UNIT));
 		Assert.True(Shown(panel + "Miles") && !Shown(panel + "KM"));
-		Run("tap MainMenu touchBtnPressed");
-		Assert.Equal("Tilt", PlayerPrefs.GetString("INPUT"));
 		Run("tap MainMenu tiltBtnPressed");
 		Assert.Equal("Touch", PlayerPrefs.GetString("INPUT"));
+		Run("tap MainMenu touchBtnPressed");
+		Assert.Equal("Tilt", PlayerPrefs.GetString("INPUT"));
 
 		Run("slide " + panel + "Slider-Music 0.3", "slide " + panel + "Slider-Sound 0.2");
 		Assert.Equal(0.3f, PlayerPrefs.GetFloat("MUSIC"), 3);
@@ -203,7 +204,7 @@ public class MainMenuTests
 		Run("tap MainMenu InAppBackBtnClick");
 		Assert.False(Script.MegaInAppPopup.activeSelf);
 
-		Run("tap MainMenu StarterBuyOnClick");
+		Run("tap MainMenu StarterInAppOnClick", "tap MainMenu StarterBuyOnClick");
 		Assert.True(Script.loadingContent.activeSelf);
 		Assert.False(Script.loadingBar.gameObject.activeSelf);
 		Run("wait 0.5");
@@ -215,7 +216,7 @@ public class MainMenuTests
 		Assert.True(Logged("nothing to restore"));
 
 		MilitaryPurchaser.paidForTest = true;
-		Run("tap MainMenu JumboBuyOnClick", "wait 0.5");
+		Run("tap MainMenu JumboInAppOnClick", "tap MainMenu JumboBuyOnClick", "wait 0.5");
 		Assert.Equal(10000, PlayerPrefs.GetInt("GEMS"));
 		Assert.True(Script.loadingBar.gameObject.activeSelf);
 	}
@@ -224,8 +225,8 @@ public class MainMenuTests
 	public void LinksOpenAndSignInIsRefused()
 	{
 		Start();
-		Run("tap MainMenu facebookOnClick", "tap MainMenu twitterOnClick", "tap MainMenu twitterForGems", "tap MainMenu fbForGems",
-			"tap MainMenu HighScore");
+		Run("tap MainMenu facebookOnClick", "tap MainMenu twitterOnClick", "tap MainMenu HighScore", "tap MainMenu StoreOnClick",
+			"tap MainMenu TwitterInAppPopupOnClick", "tap MainMenu twitterForGems", "tap MainMenu FBFreeGemPopupOnClick", "tap MainMenu fbForGems");
 		Assert.Equal(2, EngineHost.Log.Count(l => l.StartsWith("OpenURL https://")));
 		Assert.True(Logged("FollowOnTwitter: no sign-in service here"));
 		Assert.True(Logged("FBLogin: no sign-in service here"));

@@ -111,7 +111,8 @@ public class RuleTests
 		Run("wait 10");
 		Assert.True(Hud.healthKitCollected > 0);
 		Assert.Equal(Math.Max(0, 2 - Hud.healthKitCollected), Logic.carState.minorColls);
-		Run("tap " + Constants.currentVehicleName + " RecoverHealth", "tap " + Constants.currentVehicleName + " RecoverHealth");
+		Car.SendMessage("RecoverHealth");
+		Car.SendMessage("RecoverHealth");
 		Assert.Equal(0, Logic.carState.minorColls);
 	}
 
@@ -120,7 +121,7 @@ public class RuleTests
 	{
 		Start();
 		Race();
-		Run("tap HUD decreaseLife");
+		Hud.decreaseLife();
 		Hud.gem = 69;
 		Run("tap HUD buyLife");
 		Assert.False(Hud.LifeBtn.isEnabled);
@@ -141,16 +142,14 @@ public class RuleTests
 		Run("tap HUD buyHealth");
 		Assert.Equal((2, 29), (Logic.carState.minorColls, Hud.gem));
 		Hud.gem = 30;
-		Run("tap HUD buyHealth");
+		Run("wait 0.05", "tap HUD buyHealth");
 		Assert.Equal((0, 0), (Logic.carState.minorColls, Hud.gem));
 		Assert.False(Shown("HUD/BuyHealth"));
 
 		Hud.life = 1;
-		Hud.gem = 49;
-		Run("tap HUD decreaseLife", "tap HUD ContinueWithGems");
-		Assert.Equal(0, Hud.life);
 		Hud.gem = 50;
-		Run("tap HUD CancelContinue", "tap HUD ContinueWithGems");
+		Hud.decreaseLife();
+		Run("tap HUD ContinueWithGems");
 		Assert.Equal((1, 0), (Hud.life, Hud.gem));
 		Assert.True(Hud.lives[0].activeSelf);
 	}
@@ -160,8 +159,10 @@ public class RuleTests
 	{
 		Start();
 		Race();
-		(Hud.gem, Hud.healthKitCollected, Logic.distanceTravelled) = (3, 1, 250);
+		Run("tap HUD tiltPressed");
+		(Hud.gem, Hud.healthKitCollected, Logic.distanceTravelled, Hud.life) = (3, 1, 250, 1);
 		Run("wait 0.05");
+		Hud.decreaseLife();
 		Run("tap HUD CancelContinue");
 		GameOver tally = Hud.gameOverMenu.GetComponent<GameOver>();
 		Assert.Equal(("100 m", "3", "1", "150"), (tally.distanceLabel.text, tally.gemsLabel.text, tally.healthLabel.text, tally.TotalScoreLabel.text));

@@ -28,15 +28,19 @@ public class TrackTests
 		Assert.Equal("5", Text("Gem"));
 		Assert.Equal("1 of 25", Hud.levelLabel.text);
 		Assert.Equal("badge_1", Hud.badgeSprite.spriteName);
-		// A first play: lower top speed for 30 s, and the tutorial before any steering.
+		// A first play: lower top speed for 30 s, and the tutorial before any steering, the race standing until the
+		// input is chosen.
 		Assert.Equal(25, Logic.vehCtrl.maxSpeedForward);
 		Assert.True(Shown(Ui + "Anchor-Tutorial"));
 		Assert.False(Hud.car.canSendInput);
-		Run("wait 30");
+		Vector3 start = Car.transform.position;
+		Run("wait 1");
+		Assert.Equal((0f, start), (Time.timeScale, Car.transform.position));
+		Run("tap HUD tiltPressed", "wait 30.1");
 		Assert.Equal(35, Logic.vehCtrl.maxSpeedForward);
 
-		Run("tap HUD tiltPressed", "tap Pause MainMenu", "tap MainMenu Play", "tap MainMenu carSelectorNext",
-			"tap MainMenu SilverHillSelected", "tap MainMenu HardLevelBtn", "wait 0.2");
+		Leave();
+		Race("Hard");
 		Assert.False(Shown(Ui + "Anchor-Tutorial"));
 		Assert.True(Hud.car.canSendInput);
 		Assert.InRange(Logic.vehCtrl.maxSpeedForward, 40, 40.1f);
@@ -57,10 +61,13 @@ public class TrackTests
 		Assert.Matches("^[1-9][0-9]*  kmph$", Text("Speed"));
 		Assert.True(Logic.cooperSlider.value > 0);
 
-		Run("tilt 0", "tap HUD touchePressed", "touch 0.2", "wait 0.2");
+		// Touch, chosen in the pause menu's settings, steers once the race resumes.
+		Run("tilt 0", "key Escape", "tap Pause Settings", "tap Pause tiltBtnPressed", "tap Pause Back", "tap Pause Resumed", "wait 1.5",
+			"touch 0.2", "wait 0.2");
 		Assert.Equal(-0.1f, control.steerInput, 3);
 		Assert.True(Car.transform.Find("Rider5").GetComponent<Animator>().GetBool("Left"));
-		Run("release", "tap Pause MainMenu");
+		Run("release");
+		Leave();
 		Assert.True(PlayerPrefs.GetFloat("MaxDistance") > 10);
 
 		PlayerPrefs.SetString(Constants.PREF_DIST_UNIT, "MILES");
@@ -129,8 +136,6 @@ public class TrackTests
 		Assert.Equal(0, Hud.life);
 		Assert.True(Shown(Ui + "Anchor-Continue"));
 		Assert.False(Hud.continueGemsBtn.isEnabled);
-		Run("tap HUD ContinueWithGems");
-		Assert.True(Shown(Ui + "Anchor-NotEnoughGems"));
 		Run("tap HUD CancelContinue", "wait 1");
 		Assert.True(Shown(Ui + "Anchor-GameOver"));
 		Assert.EndsWith(" m", Text(Ui + "Anchor-GameOver/DistanceValue"));
@@ -138,7 +143,6 @@ public class TrackTests
 
 		Run("tap " + Ui + "Anchor-GameOver Restart", "wait 0.1");
 		Assert.Equal(3, Hud.life);
-		Run("tap " + Ui + "Anchor-GameOver MainMenu");
 		Assert.Equal(1, Application.loadedLevel);
 	}
 
@@ -149,7 +153,7 @@ public class TrackTests
 		Race();
 		Run("tap HUD watchAdsOnClick");
 		Assert.True(Logged("Toast: Video unavailable"));
-		Run("tap HUD IsVideoWatchedComplete true");
+		Find("HUD").SendMessage("IsVideoWatchedComplete", true);
 		Assert.Equal(50, PlayerPrefs.GetInt("GEMS"));
 		Assert.Equal("50", Text("Gem"));
 		Assert.True(Hud.continueGemsBtn.isEnabled);
@@ -167,13 +171,24 @@ public class TrackTests
 		Assert.True(Shown(Ui + "Anchor-Completed"));
 		Assert.Equal("You have earned  'Road Rookie'", Text(Ui + "Anchor-Completed/CompleteText"));
 		Assert.Equal(1, PlayerPrefs.GetInt("AcheivementsCompleted"));
-		PlayerPrefs.SetInt("AcheivementsCompleted", 2);
-		Run("tap HUD ReturnToLevels", "wait 0.1");
+
+		// Next plays the next mission, and the first again after the last.
+		Run("tap HUD RescueNextLevel", "wait 0.1");
+		Assert.Equal(("2 of 25", "badge_2"), (Hud.levelLabel.text, Hud.badgeSprite.spriteName));
+		Place(79);
+		Run("wait 3");
+		Assert.Equal(2, PlayerPrefs.GetInt("AcheivementsCompleted"));
+		Constants.currentAcheivementNumber = 25;
+		Run("tap HUD RescueNextLevel", "wait 0.1");
+		Assert.Equal(("1 of 25", "badge_1"), (Hud.levelLabel.text, Hud.badgeSprite.spriteName));
+		Place(79);
+		Run("wait 3", "tap HUD ReturnToLevels", "wait 0.1");
 		Assert.Equal(0, Application.loadedLevel);
 		Assert.True(Shown("UI Root/Camera/Anchor-Missions"));
 		Assert.Equal("3 of 25", Text("UI Root/Camera/Anchor-Missions/CurrentLevel"));
 
-		Run("tap MainMenu BackFromMission", "tap MainMenu SilverHillSelected", "tap MainMenu EasyLevelBtn", "wait 0.2", "tap HUD tiltPressed");
+		Run("tap MainMenu BackFromMission", "tap MainMenu SilverHillSelected", "tap MainMenu SelectComplexityLevel", "tap MainMenu EasyLevelBtn",
+			"wait 0.2");
 		Logic.carState.minorColls = 1;
 		Place(79);
 		Run("wait 3");
@@ -227,11 +242,12 @@ public class TrackTests
 	{
 		Start();
 		PlayerPrefs.SetFloat("SOUND", 0.2f);
+		PlayerPrefs.SetString("INPUT", "Tilt");
 		EngineHost.LoadScene(0);
 		Run("wait 0.1");
 		Assert.Equal(0.2f, Get<AudioSource>("ClickSound").volume);
 		Race();
-		Run("tap HUD tiltPressed", "wait 0.1");
+		Run("wait 0.1");
 		Assert.Equal(0.2f, Get<AudioSource>("SkidSound").volume);
 		Assert.Equal(0.2f, Logic.engineSound.volume);
 		Assert.Equal(0.5f, Get<AudioSource>("BackgroundMusic").volume);
@@ -249,14 +265,15 @@ public class TrackTests
 		Race();
 		GameObject camera = Find("Main Camera");
 		Vector3 origin = camera.transform.position;
-		Run("tap Main Camera Shake 0.05");
+		camera.SendMessage("Shake", 0.05f);
+		EngineHost.Frame();
 		Assert.NotEqual(origin, camera.transform.position);
 		Run("wait 0.2");
 		Assert.Equal(origin, camera.transform.position);
 
 		Assert.Equal("12", Find("LP").transform.GetChild(11).name);
 		Find("RightPath").transform.GetChild(4).name = "Node";
-		Run("tap RightPath Start");
+		Find("RightPath").SendMessage("Start");
 		Assert.Equal("5", Find("RightPath").transform.GetChild(4).name);
 
 		Run("tap HUD tiltPressed", "wait 10");
@@ -267,7 +284,26 @@ public class TrackTests
 		Run("key Escape", "wait 0.2");
 		Assert.Equal(1, Find(Ui + "Anchor-Pause").transform.localScale.x);
 		Constants.currentVehicleName = "Ambulance";
-		Run("tap " + Ui + "HUD/Thumb Start");
+		Find(Ui + "HUD/Thumb").SendMessage("Start");
 		Assert.Equal("Ambulance-icon", Get<UISprite>(Ui + "HUD/Thumb").spriteName);
+	}
+
+	[Fact]
+	public void AHiddenOrDisabledButtonIgnoresATouchAndThePauseMenusStoreComesAndGoes()
+	{
+		Start();
+		// Reset lies in the closed settings, Select is disabled while a locked car is on show: neither acts.
+		Run("tap MainMenu ResetSettings", "tap MainMenu Play", "tap MainMenu NextCarAction", "tap MainMenu carSelectorNext");
+		Assert.True(Get<MainMenu>("MainMenu").gameSelector.activeSelf);
+		Assert.Equal("Military_Vehicle", PlayerPrefs.GetString(Constants.SeleCarPrefs));
+		Assert.Equal(0, EngineHost.Errors);
+
+		Start();
+		Race();
+		Run("tap HUD tiltPressed", "key Escape", "tap Pause Store", "tap HUD MegaInAppOnClick");
+		Assert.True(Shown(Ui + "Anchor-Store/Popup-MegaPack"));
+		Run("tap HUD InAppBackBtnClick", "tap Pause Back");
+		Assert.False(Shown(Ui + "Anchor-Store"));
+		Assert.True(Shown(Ui + "Anchor-Pause"));
 	}
 }

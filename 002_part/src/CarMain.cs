@@ -76,9 +76,11 @@ public class CarMain : MonoBehaviour {
 		}else{
 			showTutorial = true;
 		}
-		// A first play opens the tutorial, whose input choice starts steering; otherwise steering starts now.
+		// A first play opens the tutorial and stands the race still until its input choice starts steering and
+		// time again; otherwise steering starts now.
 		if (showTutorial){
 			GameObject.Find("HUD").SendMessage("ShowTutorial");
+			Time.timeScale = 0;
 		}else{
 			canSendInput = true;
 		}

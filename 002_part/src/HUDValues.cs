@@ -389,6 +389,7 @@ public class HUDValues : MonoBehaviour {
 	}
 
 	public void RescueNextLevel(){
+		Constants.currentAcheivementNumber = Constants.currentAcheivementNumber % 25 + 1;
 		Application.LoadLevel(1);
 	}
 
