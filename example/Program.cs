@@ -134,9 +134,9 @@ public static class Player
 			if(slider != null) widgets.Add("slider " + slider.value.ToString("0.00", CultureInfo.InvariantCulture));
 			if(button != null) widgets.Add("button " + (button.isEnabled ? "enabled" : "disabled"));
 			UIButtonMessage message = go.GetComponent<UIButtonMessage>();
-			UIButtonActivate activate = go.GetComponent<UIButtonActivate>();
 			if(message != null) widgets.Add("-> " + message.target.name + "." + message.functionName);
-			if(activate != null) widgets.Add("-> " + (activate.state ? "shows " : "hides ") + activate.target.name);
+			foreach(UIButtonActivate activate in go.GetComponentsInChildren<UIButtonActivate>().Where(a => a.gameObject == go))
+				widgets.Add("-> " + (activate.state ? "shows " : "hides ") + activate.target.name);
 			if(widgets.Count > 0)
 				screen.AppendLine(PathOf(go) + "  " + string.Join("  ", widgets));
 		}

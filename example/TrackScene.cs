@@ -201,9 +201,11 @@ public static class TrackScene
 		pause.pauseCollider = pauseButton.AddComponent<BoxCollider>();
 		pause.pauseMenu = Menu(ui, "Anchor-Pause", "Paused", pauseObject, "Resume:Resumed", "Settings:Settings", "Restart:RestartConfirmation",
 			"Menu:MenuBtnClicked", "Store:Store");
-		// The store opens from the pause menu's Store by the editor's wiring alone, after Pause.Store has noted the pause menu.
-		UIButtonActivate openStore = pause.pauseMenu.transform.Find("Store").gameObject.AddComponent<UIButtonActivate>();
-		openStore.target = store;
+		// The pause menu's Store shows the store and hides the pause menu by the editor's wiring alone, after Pause.Store has noted it.
+		GameObject storeButton = pause.pauseMenu.transform.Find("Store").gameObject;
+		storeButton.AddComponent<UIButtonActivate>().target = store;
+		UIButtonActivate hidePause = storeButton.AddComponent<UIButtonActivate>();
+		(hidePause.target, hidePause.state) = (pause.pauseMenu, false);
 		Make.Pop(pause.pauseMenu);
 		pause.ResumeButton = pause.pauseMenu.transform.Find("Resume").GetComponent<UIButton>();
 		pause.settingsMenu = Make.Obj("Anchor-Setting", ui, false);

@@ -302,6 +302,7 @@ public class TrackTests
 		Race();
 		Run("tap HUD tiltPressed", "key Escape", "tap Pause Store", "tap HUD MegaInAppOnClick");
 		Assert.True(Shown(Ui + "Anchor-Store/Popup-MegaPack"));
+		Assert.False(Shown(Ui + "Anchor-Pause"));
 		Run("tap HUD InAppBackBtnClick", "tap Pause Back");
 		Assert.False(Shown(Ui + "Anchor-Store"));
 		Assert.True(Shown(Ui + "Anchor-Pause"));
