@@ -135,7 +135,7 @@ public static class Player
 			if(button != null) widgets.Add("button " + (button.isEnabled ? "enabled" : "disabled"));
 			UIButtonMessage message = go.GetComponent<UIButtonMessage>();
 			if(message != null) widgets.Add("-> " + message.target.name + "." + message.functionName);
-			foreach(UIButtonActivate activate in go.GetComponentsInChildren<UIButtonActivate>().Where(a => a.gameObject == go))
+			foreach(UIButtonActivate activate in go.GetComponents<UIButtonActivate>())
 				widgets.Add("-> " + (activate.state ? "shows " : "hides ") + activate.target.name);
 			if(widgets.Count > 0)
 				screen.AppendLine(PathOf(go) + "  " + string.Join("  ", widgets));

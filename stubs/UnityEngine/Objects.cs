@@ -88,11 +88,12 @@ namespace UnityEngine
 
 		public T GetComponent<T>() => components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault();
 		public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
+		public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
 
 		/// <summary> Components of this object and its active children. </summary>
 		public T[] GetComponentsInChildren<T>()
 		{
-			List<T> found = new List<T>(components.Where(c => !c.destroyed).OfType<T>());
+			List<T> found = new List<T>(GetComponents<T>());
 			foreach(Transform child in transform)
 				if(child.gameObject.activeSelf)
 					found.AddRange(child.gameObject.GetComponentsInChildren<T>());
