@@ -96,6 +96,8 @@ public class MainMenuTests
 		Start();
 		InterstitialAd.fillForTest = true;
 		EngineHost.LoadScene(0);
+		// The mission list sits under an offset panel; it scrolls in its own local space.
+		Script.acheivemntSelector.transform.localPosition = new Vector3(40, 0, 5);
 		PlayerPrefs.SetInt("AcheivementsCompleted", 5);
 		PlayerPrefs.SetInt(Constants.CurrentCarPrefs + "MilitaryCombat", 1);
 		Run("tap MainMenu Play", "tap MainMenu NextCarAction", "tap MainMenu carSelectorNext");
@@ -116,6 +118,7 @@ public class MainMenuTests
 		Assert.Equal("DECAYED", Constants.CurrentTrackName);
 		Assert.True(Script.acheivemntSelector.activeSelf);
 		Assert.Equal(-((Constants.currentAcheivementNumber - 1) * 130f), Script.LevelSelectorScrollView.GetComponent<UIPanel>().clipOffset.y);
+		Assert.Equal(new Vector3(0, (Constants.currentAcheivementNumber - 1) * 130f, 0), Script.LevelSelectorScrollView.transform.localPosition);
 
 		Run("tap MainMenu SelectComplexityLevel", "tap MainMenu HardLevelBtn");
 		Assert.Equal("Hard", PlayerPrefs.GetString(Constants.PREF_COMPLEXITY_LEVEL));

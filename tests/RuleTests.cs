@@ -160,7 +160,12 @@ public class RuleTests
 		Start();
 		Race();
 		Run("tap HUD tiltPressed");
-		(Hud.gem, Hud.healthKitCollected, Logic.distanceTravelled, Hud.life) = (3, 1, 250, 1);
+		// 40 gems saved from earlier runs, 3 picked up in this one: the tally counts the 3.
+		Hud.gem = 40;
+		for(int i = 0; i < 3; i++)
+			Find("HUD").SendMessage("gemCount");
+		Run("wait 0.7");
+		(Hud.healthKitCollected, Logic.distanceTravelled, Hud.life) = (1, 250, 1);
 		Run("wait 0.05");
 		Hud.decreaseLife();
 		Run("tap HUD CancelContinue");

@@ -169,7 +169,7 @@ public class GameLogics : MonoBehaviour {
 	public void LoadGems () {
 
 		for(int i=0; i<gemPoolSize; i++){
-			GemsArray.Add((GameObject)Instantiate(gem, new Vector3(0, 0, 0), Quaternion.EulerAngles(0,0,90)));
+			GemsArray.Add((GameObject)Instantiate(gem, new Vector3(0, 0, 0), Quaternion.Euler(0,0,90)));
 			GemsArray[i].SetActive(false);
 		}
 	}
@@ -234,9 +234,8 @@ public class GameLogics : MonoBehaviour {
         }
 		else
 		{
-			// Only the downward vertical velocity drives the pitch, and the clamp below keeps it
-			// within 1 to 2.
-			float speed = -GetComponent<Rigidbody>().velocity.y;
+			// The car's speed drives the pitch, and the clamp below keeps it within 1 to 2.
+			float speed = GetComponent<Rigidbody>().velocity.magnitude;
 
 			engineSound.pitch = Mathf.Lerp(engineSound.pitch, 1+(speed/10), 0.3f*Time.deltaTime);
 
@@ -431,7 +430,7 @@ public class GameLogics : MonoBehaviour {
 				Transform p2 = wayPoints.transform.Find(num.ToString());
 				Vector3 gemPosition = p2.position;
 				gemPosition.y -= 1;
-				var h = Quaternion.EulerAngles(0,0,90);
+				var h = Quaternion.Euler(0,0,90);
 
 				// A health kit only replaces a gem once the player has taken a minor collision.
 				// Otherwise the heart counter keeps growing until that happens.
@@ -447,7 +446,7 @@ public class GameLogics : MonoBehaviour {
 
 					GemsArray[LastGemIndex].SetActiveRecursively(true);
 					GemsArray[LastGemIndex].transform.position = gemPosition;
-					GemsArray[LastGemIndex].transform.rotation = Quaternion.EulerAngles(0,0,90);
+					GemsArray[LastGemIndex].transform.rotation = Quaternion.Euler(0,0,90);
 					LastGemIndex++;
 				}
 			}
@@ -463,7 +462,7 @@ public class GameLogics : MonoBehaviour {
 				Transform p2 = leftWayPoints.transform.Find(num.ToString());
 				Vector3 gemPosition = p2.position;
 				gemPosition.y -= 1;
-				var h = Quaternion.EulerAngles(0,0,90);
+				var h = Quaternion.Euler(0,0,90);
 
 				if(tempHeartPointsSwitched >= heartDensity && carState.minorColls > 0){
 					Instantiate(heart, gemPosition, h);
@@ -475,7 +474,7 @@ public class GameLogics : MonoBehaviour {
 
 					GemsArray[LastGemIndex].SetActiveRecursively(true);
 					GemsArray[LastGemIndex].transform.position = gemPosition;
-					GemsArray[LastGemIndex].transform.rotation = Quaternion.EulerAngles(0,0,90);
+					GemsArray[LastGemIndex].transform.rotation = Quaternion.Euler(0,0,90);
 					LastGemIndex++;
 				}
 			}

@@ -48,6 +48,7 @@ public class GameOver : MonoBehaviour {
 		else
 			volume = 0.5f;
 
+		GetComponent<AudioSource>().volume = volume;
 		GetComponent<AudioSource>().Play();
 	}
 

@@ -39,6 +39,7 @@ public class HUDValues : MonoBehaviour {
 	private int mileStone=1500;
 	private float distancetravel=0;
 	public int healthKitCollected=0;
+	public int gemsCollected=0;
 	public GameObject screenBlur;
 	public GameObject AdmobMang;
 	public GameObject InAppManager;
@@ -284,6 +285,7 @@ public class HUDValues : MonoBehaviour {
 		yield return new WaitForSeconds (0.63f);
 		animGem.active = false;
 		gem++;
+		gemsCollected++;
 		gemText = (UILabel)GameObject.Find("Gem").GetComponent(typeof(UILabel));
 		gemText.text = ""+gem;
 		PlayerPrefs.SetInt ("GEMS", gem);
@@ -340,10 +342,11 @@ public class HUDValues : MonoBehaviour {
 		notEnoughGemsScreen.SetActive (false);
 		gameOverMenu.SetActive (true);
 		gameOverMenu.SendMessage ("UpdateDistance", distancetravel);
-		gameOverMenu.SendMessage ("UpdateGems", gem);
+		gameOverMenu.SendMessage ("UpdateGems", gemsCollected);
 		gameOverMenu.SendMessage ("UpdateHealthKit", healthKitCollected);
-		// Each gem and health kit adds 100 points, so 2500 m with 3 gems and 1 kit scores 2900.
-		int score = (int)(distancetravel + (gem) * 100 + (healthKitCollected) * 100);
+		// Each gem and health kit picked up this run adds 100 points, so 2500 m with 3 gems and 1
+		// kit scores 2900.
+		int score = (int)(distancetravel + (gemsCollected) * 100 + (healthKitCollected) * 100);
 		gameOverMenu.SendMessage ("updateTotalScore", score);
 	}
 

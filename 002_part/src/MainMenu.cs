@@ -348,14 +348,14 @@ public partial class MainMenu : MonoBehaviour
 		if(Constants.currentAcheivementNumber > 22)
 		{
 			LevelSelectorScrollView.GetComponent<UIPanel>().clipOffset = new Vector2(0f,-3075f);
-			LevelSelectorScrollView.transform.localPosition = new Vector3(LevelSelectorScrollView.transform.position.x, 3075f,LevelSelectorScrollView.transform.position.z);
+			LevelSelectorScrollView.transform.localPosition = new Vector3(LevelSelectorScrollView.transform.localPosition.x, 3075f,LevelSelectorScrollView.transform.localPosition.z);
 		}
 		else 
 		{
 			// clipOffset and localPosition move in opposite directions by the same amount, so the
 			// panel content stays in place while the view scrolls.
 			LevelSelectorScrollView.GetComponent<UIPanel>().clipOffset = new Vector2(0f, -((Constants.currentAcheivementNumber - 1 ) * 130f) );
-			LevelSelectorScrollView.transform.localPosition = new Vector3(LevelSelectorScrollView.transform.position.x, ((Constants.currentAcheivementNumber - 1 ) * 130f) ,LevelSelectorScrollView.transform.position.z);
+			LevelSelectorScrollView.transform.localPosition = new Vector3(LevelSelectorScrollView.transform.localPosition.x, ((Constants.currentAcheivementNumber - 1 ) * 130f) ,LevelSelectorScrollView.transform.localPosition.z);
 		}
 	}
 	
@@ -482,7 +482,7 @@ public partial class MainMenu : MonoBehaviour
 		
 		// Escape closes the topmost layer first: difficulty popup, then missions, tracks, car
 		// selector, main menu to the exit prompt, purchase popups, and otherwise returns to the
-		// main menu.
+		// main menu, or to the car selector that a store was opened over.
 		if(Input.GetKeyDown(KeyCode.Escape))
 		{
 			if(LevelSelectPopup.activeSelf) LevelSelectPopup.SetActive(false);
@@ -491,7 +491,7 @@ public partial class MainMenu : MonoBehaviour
 				gameSelector.SetActive(true);
 			}
 			else if(TrackSelectorUI.activeSelf) BackFromTrackSelector();
-			else if(gameSelector.activeSelf) {
+			else if(gameSelector.activeSelf && !storeMenu.activeSelf) {
 				gameSelector.SetActive(false);
 				mainMenu.SetActive(true);
 			} 
@@ -508,7 +508,7 @@ public partial class MainMenu : MonoBehaviour
 				settingMenu.SetActive(false);
 				helpMenu.SetActive(false);
 				storeMenu.SetActive(false);
-				mainMenu.SetActive(true);
+				mainMenu.SetActive(!gameSelector.activeSelf);
 				exitMenu.SetActive(false);
 			}
 		}

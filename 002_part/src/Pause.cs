@@ -83,8 +83,8 @@ public partial class Pause : MonoBehaviour
 				// each tick only once.
 				playCounterTick(1);
 				resumeCount.text = string.Empty + (seconds-1);
-				resumeCount.gradientTop = new Color(255,111,00,255);
-				resumeCount.gradientBottom = new Color(255,111,00,255);
+				resumeCount.gradientTop = new Color(1,111/255f,0,1);
+				resumeCount.gradientBottom = new Color(1,111/255f,0,1);
 			}
 			// When this block also runs, it overwrites the text and colour set just above, so the
 			// later step wins.

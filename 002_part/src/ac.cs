@@ -35,7 +35,8 @@ public partial class ac : MonoBehaviour
 			go.transform.LookAt(targetPointLeft);
 			Quaternion rotation = go.transform.rotation;
 			rotation.x = 0;
-			go.transform.rotation = rotation;
+			rotation.z = 0;
+			go.transform.rotation = rotation.normalized;
 			go.GetComponent<Rigidbody>().isKinematic = false;
 			vs.canMove = true;
 			vs.movementSpeed = 15;

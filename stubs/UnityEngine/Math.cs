@@ -41,6 +41,14 @@ namespace UnityEngine
 		public float x, y, z, w;
 		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 		public static Quaternion identity => new Quaternion(0, 0, 0, 1);
+		public Quaternion normalized
+		{
+			get
+			{
+				float n = (float)Math.Sqrt(x * x + y * y + z * z + w * w);
+				return n > 0 ? new Quaternion(x / n, y / n, z / n, w / n) : identity;
+			}
+		}
 
 		public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
 			a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
